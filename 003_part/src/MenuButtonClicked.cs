@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// ButtonClickedデリゲートは、メニューのクリックしたボタンをわからせるのに使います。
+/// </summary>
+public delegate void ButtonClicked(GameObject sender, EventArgs e);

@@ -1,0 +1,4 @@
+/// <summary>
+/// 伝達のゲームオーバー。
+/// </summary>
+public delegate void OnGameOver();

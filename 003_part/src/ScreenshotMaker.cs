@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ScreenshotMaker : MonoBehaviour {
+
+    private void OnMouseDown()
+    {
+        print("Making screenshot...");
+        // Unity calls this only for clicks on this object's collider.
+        Application.CaptureScreenshot("/Users/player/Downloads/scr.png");
+    }
+}

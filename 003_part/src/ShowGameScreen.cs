@@ -1,0 +1,4 @@
+/// <summary>
+/// ゲームスクリーンを見せる伝達。
+/// </summary>
+public delegate void OnShowGameScreen();

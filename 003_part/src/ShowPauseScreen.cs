@@ -1,0 +1,4 @@
+/// <summary>
+/// 伝達見せたポーズの画面。
+/// </summary>
+public delegate void OnShowPauseScreen();

@@ -1,0 +1,4 @@
+/// <summary>
+/// スライダーボタンが押されるの伝達。
+/// </summary>
+public delegate void OnSliderButtonPressed();
