@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace DrawingKit
@@ -40,8 +41,41 @@ namespace DrawingKit
             return true;
         }
 
+        /// <summary>
+        /// Works only for convex polygons: they are apart when an edge of either one separates
+        /// them, so touching counts as intersecting, as a point on an edge counts as inside.
+        /// </summary>
         public bool Intersects(Polygon polygon) {
+            return !HasSeparatingEdge(this, polygon) && !HasSeparatingEdge(polygon, this);
+        }
+
+        private static bool HasSeparatingEdge(Polygon edges, Polygon other)
+        {
+            for (var i = 0; i < edges.Points.Count; i++)
+            {
+                var p0 = edges.Points[i];
+                var p1 = edges.Points[edges.NextIndex(i)];
+                // The edge's normal is the axis that both polygons are projected onto.
+                var axis = new PointF(p0.y - p1.y, p1.x - p0.x);
+                float min0, max0, min1, max1;
+                edges.Project(axis, out min0, out max0);
+                other.Project(axis, out min1, out max1);
+                if (max0 < min1 || max1 < min0)
+                    return true;
+            }
             return false;
+        }
+
+        private void Project(PointF axis, out float min, out float max)
+        {
+            min = float.MaxValue;
+            max = float.MinValue;
+            foreach (var p in Points)
+            {
+                var d = p.x * axis.x + p.y * axis.y;
+                min = Math.Min(min, d);
+                max = Math.Max(max, d);
+            }
         }
 
         private int NextIndex(int i)

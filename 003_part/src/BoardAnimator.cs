@@ -2,8 +2,6 @@ using UnityEngine;
 using BoardKit;
 using DrawingKit;
 
-public delegate void OnFinishBoardIntro();
-
 /// <summary>
 /// Flies every tile onto the board with one intro picked at random, then raises OnFinishBoardIntro
 /// once the longest tween should have ended.

@@ -5,8 +5,7 @@ using UnityEngine;
 
 using BoardKit;
 using DrawingKit;
-
-public delegate void OnShowGameOverScreen ();
+using Rect = UnityEngine.Rect;
 
 /// <summary>
 /// Builds the board from the saved settings, wires up the animators and game logic, turns taps into

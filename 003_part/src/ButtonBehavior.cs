@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-public delegate void ButtonClicked(GameObject sender, EventArgs e);
 /// <summary>
 /// A generic behavior that scales its holding GameObject when the user touches it,
 /// then restores its scale when released.

@@ -3,9 +3,6 @@ using UnityEngine;
 
 using BoardKit;
 
-public delegate void ScoreDidChange (int score, int totalScore, int turns);
-public delegate void OnGameOver ();
-
 /// <summary>
 /// Keeps the selected tiles, decides matches, counts turns and streak score, and reports when the
 /// board is clear.
@@ -113,6 +110,13 @@ public class GameController : MonoBehaviour
 		Coord[] hintTiles = GetNextHint();
 		
 		tileAnimator.ShakeTiles(hintTiles);
+		
+		// A hint costs score, never below zero, as a match adds it.
+		int score = ScoreInfo.GetHintScore();
+		Score = Mathf.Max(0, Score + score);
+		
+		if (OnScore != null)
+			OnScore(score, Score, Turns);
 	}
 
 	bool BufferIsFull ()

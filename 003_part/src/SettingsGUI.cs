@@ -2,7 +2,7 @@ using UnityEngine;
 
 using BoardKit;
 using DrawingKit;
-using DynamicText;
+using Rect = UnityEngine.Rect;
 
 public class SettingsGUI : MonoBehaviour {
 	public Transform cherryBlossoms;

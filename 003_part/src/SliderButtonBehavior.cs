@@ -1,12 +1,10 @@
 using UnityEngine;
 
-/// <summary>
-/// Raised on both press and drag, so the slider follows the pointer while held.
-/// </summary>
-public delegate void OnSliderButtonPressed();
-
 public class SliderButtonBehavior : MonoBehaviour
 {
+    /// <summary>
+    /// Raised on both press and drag, so the slider follows the pointer while held.
+    /// </summary>
     public event OnSliderButtonPressed OnSliderButtonPressed;
 
 	// Use this for initialization
