@@ -31,7 +31,10 @@ public static class Program
             else if (words[0] == "look" && words.Length == 1)
                 Console.Write(Engine.Look());
             else if (words[0] == "gui" && words.Length == 3)
+            {
                 Engine.SetGui((int)Number(words[1]), words[2]);
+                Engine.Frame();
+            }
             else
                 Console.Error.WriteLine("error: unknown command: " + line);
         }

@@ -156,6 +156,8 @@ public static class Scenes
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localScale = Vector3.one;
         return go;
     }
 
