@@ -166,10 +166,15 @@ public class GameTests
     }
 
     [Fact]
-    public void TapsInTheGapBetweenTilesDoNothing()
+    public void IntroLaysTheTilesOutAndTapsInTheGapsDoNothing()
     {
         Board<Block> tiles = StartGame(new Settings());
         Engine.Wait(5f);
+        // The intro has brought the tiles to the cells of a 6 x 4 grid.
+        List<Vector3> places = Valid(tiles).Select(b => Engine.ScreenPoint(b.GameObject)).ToList();
+        Assert.Equal(4, places.Select(p => System.Math.Round(p.x)).Distinct().Count());
+        Assert.Equal(6, places.Select(p => System.Math.Round(p.y)).Distinct().Count());
+
         Vector3 p = Engine.ScreenPoint(tiles[0, 0].GameObject);
         Vector3 q = Engine.ScreenPoint(tiles[0, 1].GameObject);
         Engine.Click((p.x + q.x) * 0.5f, p.y);
@@ -241,6 +246,8 @@ public class GameTests
         // A medium board has 7 rows of 5: 17 pairs and one spare cell.
         Board<Block> tiles = StartGame(new Settings { BoardType = GameBoardType.Medium });
         Assert.Equal(34, Valid(tiles).Count);
+        // Romaji wider than 70% of a tile shrink every text alike.
+        Assert.True(tiles[0, 0].GameObject.transform.FindChild("Text").localScale.x < 0.4f * 0.9f);
         Engine.Wait(8f);
         int cells = 0;
         tiles.EnumerateObjects(delegate(Block obj, int row, int col, ref bool stop) { if (obj != null) cells++; });

@@ -145,7 +145,8 @@ namespace UnityEngine
 
         public static float Range(float min, float max)
         {
-            return min + (float)random.NextDouble() * (max - min);
+            const int steps = 1 << 24;
+            return min + (max - min) * random.Next(steps + 1) / steps;
         }
     }
 }
