@@ -43,7 +43,7 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go != null)
             {
-                go.transform.parent = null;
+                go.transform.SetParent(null);
                 go.Unlist();
             }
             else
