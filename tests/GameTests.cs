@@ -153,6 +153,13 @@ public class GameTests
         Stage.Tap(b.GameObject);
         Assert.False(a.IsSelected || b.IsSelected);
         Assert.Equal(2, SetOf(tiles, sets[2]).Count);
+        // Once the shake is over, both tiles stand upright again.
+        Engine.Wait(1f);
+        foreach (Block tile in new[] { a, b })
+        {
+            Vector3 angles = tile.GameObject.transform.localRotation.eulerAngles;
+            Assert.All(new[] { angles.x, angles.y, angles.z }, angle => Assert.InRange(angle, -2f, 2f));
+        }
         foreach (Block block in SetOf(tiles, sets[2]))
             Stage.Tap(block.GameObject);
         Assert.Equal("160", Label("ScoreValue"));

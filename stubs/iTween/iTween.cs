@@ -133,10 +133,15 @@ public class iTween : MonoBehaviour
             Value = Vector3.Lerp(from, to, fraction);
             return;
         }
-        Vector3 next = amount * fraction;
         if (motion == Motion.Shake)
-            next = new Vector3(Random.Range(-amount.x, amount.x), Random.Range(-amount.y, amount.y), Random.Range(-amount.z, amount.z)) * (1f - fraction);
-        else if (motion == Motion.Punch)
+        {
+            // A shake sets its start value plus the dying random offset, so it ends at its start
+            // even when another tween has moved the value meanwhile.
+            Value = from + new Vector3(Random.Range(-amount.x, amount.x), Random.Range(-amount.y, amount.y), Random.Range(-amount.z, amount.z)) * (1f - fraction);
+            return;
+        }
+        Vector3 next = amount * fraction;
+        if (motion == Motion.Punch)
             next = amount * (Mathf.Sin(2f * Mathf.PI * fraction) * (1f - fraction));
         // Offsets are added as deltas, so tweens on the same property add up.
         Value = Value + next - offset;
