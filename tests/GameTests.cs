@@ -253,8 +253,9 @@ public class GameTests
         // A medium board has 7 rows of 5: 17 pairs and one spare cell.
         Board<Block> tiles = StartGame(new Settings { BoardType = GameBoardType.Medium });
         Assert.Equal(34, Valid(tiles).Count);
-        // Romaji wider than 70% of a tile shrink every text alike.
-        Assert.True(tiles[0, 0].GameObject.transform.FindChild("Text").localScale.x < 0.4f * 0.9f);
+        // Romaji wider than 70% of a tile shrink every romaji text alike; hiragana keep their size.
+        Assert.True(Valid(tiles).First(b => b.Type == GameType.Romaji).GameObject.transform.FindChild("Text").localScale.x < 0.4f * 0.9f);
+        Assert.Equal(0.4f, Valid(tiles).First(b => b.Type == GameType.Hiragana).GameObject.transform.FindChild("Text").localScale.x, 3);
         Engine.Wait(8f);
         int cells = 0;
         tiles.EnumerateObjects(delegate(Block obj, int row, int col, ref bool stop) { if (obj != null) cells++; });

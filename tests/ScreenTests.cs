@@ -146,9 +146,9 @@ public class ScreenTests
     public void SplashAndScreenshotMakerCaptureTheScreen()
     {
         Stage.Start("Splash");
-        Assert.Contains("screenshot: /Users/sampleuser/Downloads/splash_scr.png", Stage.Printed());
+        Assert.Contains("screenshot: splash_scr.png", Stage.Printed());
         Engine.Click(100, 100);
-        Assert.Contains("screenshot: /Users/player/Downloads/scr.png", Stage.Printed());
+        Assert.Contains("screenshot: scr.png", Stage.Printed());
     }
 
     [Fact]

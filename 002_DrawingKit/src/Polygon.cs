@@ -28,9 +28,12 @@ namespace DrawingKit
                 // Cross product sign tells which side of edge p0 to p1 the probe lies on.
                 var d = (p1.x - p0.x) * (probe.y - p0.y) -
                         (p1.y - p0.y) * (probe.x - p0.x);
+                // A probe on the edge's line is on neither side, so it tells nothing.
+                if (d == 0)
+                    continue;
 
                 var newSign = (d >= 0 ? 1 : -1);
-                // Sign is 0 only before the first edge, so any flip afterwards means outside.
+                // Sign is 0 only until an edge has a side, so any flip afterwards means outside.
                 if (sign + newSign == 0)
                     return false;
                 if (sign != newSign)

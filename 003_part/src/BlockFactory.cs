@@ -20,9 +20,9 @@ public class BlockFactory : MonoBehaviour
 
     private static float maxTextRatio = 0.7f;
     /// <summary>
-    /// Static and never reset, so the smallest factor carries over to every later board.
+    /// Kept by each factory, so a later board's text is not shrunk for an earlier board's words.
     /// </summary>
-    private static float minScale = 1f;
+    private float minScale = 1f;
 
     // Use this for initialization
     void Start()
@@ -70,6 +70,9 @@ public class BlockFactory : MonoBehaviour
     /// </summary>
     public void AdjustRomajiScale(Block block)
     {
+        if (block.Type != GameType.Romaji)
+            return;
+
         DynamicText info = block.GameObject.transform.FindChild("Text").GetComponent<DynamicText>();
         info.transform.localScale *= minScale;
     }

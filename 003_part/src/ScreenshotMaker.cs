@@ -6,6 +6,6 @@ public class ScreenshotMaker : MonoBehaviour {
     {
         print("Making screenshot...");
         // Unity calls this only for clicks on this object's collider.
-        Application.CaptureScreenshot("/Users/player/Downloads/scr.png");
+        Application.CaptureScreenshot("scr.png");
     }
 }

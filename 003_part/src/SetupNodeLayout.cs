@@ -196,6 +196,8 @@ public class SetupNodeLayout : MonoBehaviour
         settings = Settings.LoadSettings();
         musicSlider.crtValue = settings.Music;
         sfxSlider.crtValue = settings.Sfx;
+        musicSlider.UpdateCursor();
+        sfxSlider.UpdateCursor();
         // The enum values are mapped to button indexes: match types start at 2, difficulty is
         // reversed from 3, and board types start at 4, so these offsets must match SaveSettings.
         block1Btn.selectedOption = (int) settings.GameType1;

@@ -41,7 +41,9 @@ public class SliderBehavior : MonoBehaviour
         button.transform.localPosition = new Vector3(clampedX, pos.y, pos.z);
 
         UpdateCrtValue();
-        tapAudio.Play();
+        // Drags call this too, so only a press plays the tap.
+        if (Input.GetMouseButtonDown(0))
+            tapAudio.Play();
     }
 
     void UpdateCrtValue()
@@ -55,7 +57,7 @@ public class SliderBehavior : MonoBehaviour
         crtValue = Mathf.Clamp(newCrtValue, minValue, maxValue);
     }
 
-    void UpdateCursor()
+    public void UpdateCursor()
     {
         Vector3 pos = button.transform.localPosition;
         float halfX = GetComponent<BoxCollider>().size.x * 0.5f;

@@ -27,7 +27,7 @@ public class SplashScreenLayout : MonoBehaviour
         UpdateTitleLayout();
 
         print("Making screenshot...");
-        Application.CaptureScreenshot("/Users/sampleuser/Downloads/splash_scr.png");
+        Application.CaptureScreenshot("splash_scr.png");
     }
 
     // Update is called once per frame

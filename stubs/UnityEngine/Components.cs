@@ -125,6 +125,15 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; internal set; }
+        internal static bool buttonDown;
+
+        /// <summary>
+        /// True while a press is handed to the scripts.
+        /// </summary>
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && buttonDown;
+        }
     }
 
     public static class Time
