@@ -73,8 +73,8 @@ namespace BoardKit
             get {
                 if (IsValidLine(line) && IsValidCol(x, rack)) {
                     List<List<T>> array = ArrayForRack(rack);
-                    List<T> partOne = array[x];
-                    return partOne[line];
+                    List<T> column = array[x];
+                    return column[line];
                 }
                 return default(T);
             }
@@ -83,8 +83,8 @@ namespace BoardKit
                     return;
                 
                 List<List<T>> array = ArrayForRack(rack);
-                List<T> partOne = array[x];
-                partOne[line] = value;
+                List<T> column = array[x];
+                column[line] = value;
                 
             }
         }
@@ -179,23 +179,23 @@ namespace BoardKit
             if (!IsValidLine(line)) 
                 return;
             List<List<T>> array = ArrayForRack(rack);
-            foreach(List<T> partOne in array)
-                partOne[line] = obj;
+            foreach(List<T> column in array)
+                column[line] = obj;
         }
         public void ClearLine(int line, Rack rack, ObjectGenerator objectGenerator) {
             if (!IsValidLine(line)) 
                 return;
             List<List<T>> array = ArrayForRack(rack);
-            foreach(List<T> partOne in array)
-                 partOne[line] = objectGenerator();
+            foreach(List<T> column in array)
+                 column[line] = objectGenerator();
         }
         public List<T> GetLine(int line, Rack rack) {
             if (!IsValidLine(line))
                 return null;
             List<T> newLine = new List<T>();
             List<List<T>> array = ArrayForRack(rack);
-            foreach(List<T> partOne in array) {
-               newLine.Add(partOne[line]);
+            foreach(List<T> column in array) {
+               newLine.Add(column[line]);
             }
             return newLine;
         }
@@ -208,8 +208,8 @@ namespace BoardKit
             if (!IsValidLine(line) || newLine.Count != array.Count)
                 return;
             for (int i = 0; i < array.Count; i++) {
-                List<T> partOthree = array[i];
-                partOthree[line] = newLine[i];
+                List<T> column = array[i];
+                column[line] = newLine[i];
             }
         }
         /// <summary>
@@ -237,9 +237,9 @@ namespace BoardKit
         /// </summary>
         public void PopAndInsertObject(int x, Rack rack, T insertedObject) {
             List<List<T>> array = ArrayForRack(rack);
-            List<T> partOne = array[x];
-            partOne.RemoveAt(0);
-            partOne.Add(insertedObject);
+            List<T> column = array[x];
+            column.RemoveAt(0);
+            column.Add(insertedObject);
         }
         
         public delegate void RackEnumerator(T obj, int x, int line, ref bool stop);
@@ -247,9 +247,9 @@ namespace BoardKit
             bool shouldStop = false;
             List<List<T>> array = ArrayForRack(rack);
             for (int i = 0; i < array.Count; i++) {
-                List<T> partOne = array[i];
-                for (int j = 0; j < partOne.Count; j++) {
-                    T obj = partOne[j];
+                List<T> column = array[i];
+                for (int j = 0; j < column.Count; j++) {
+                    T obj = column[j];
                     enumeratorDelegate(obj, i, j, ref shouldStop);
                     if (shouldStop)
                         break;
@@ -391,8 +391,8 @@ namespace BoardKit
             int size = SizeForRack(rack);
             array.Clear();
             for (int i = 0; i < size; i++) {
-                List<T> partOne = FilledList(obj, RackSize);
-                array.Add(partOne);
+                List<T> column = FilledList(obj, RackSize);
+                array.Add(column);
             }
         }
         private void FillRack(Rack rack, ObjectGenerator objectGenerator) {
@@ -400,8 +400,8 @@ namespace BoardKit
             int size = SizeForRack(rack);
             array.Clear();
             for (int i = 0; i < size; i++) {
-                List<T> partOne = FilledList(objectGenerator, RackSize);
-                array.Add(partOne);
+                List<T> column = FilledList(objectGenerator, RackSize);
+                array.Add(column);
             }
         }
 

@@ -18,17 +18,15 @@ namespace DrawingKit
         /// </summary>
         public bool ContainsPoint(PointF point)
         {
-            var probe = point;
             int sign = 0;
             for (var i = 0; i < Points.Count; i++)
             {
-                var ni = NextIndex(i);
                 var p0 = Points[i];
-                var p1 = Points[ni];
-                // Cross product sign tells which side of edge p0 to p1 the probe lies on.
-                var d = (p1.x - p0.x) * (probe.y - p0.y) -
-                        (p1.y - p0.y) * (probe.x - p0.x);
-                // A probe on the edge's line is on neither side, so it tells nothing.
+                var p1 = Points[NextIndex(i)];
+                // Cross product sign tells which side of edge p0 to p1 the point lies on.
+                var d = (p1.x - p0.x) * (point.y - p0.y) -
+                        (p1.y - p0.y) * (point.x - p0.x);
+                // A point on the edge's line is on neither side, so it tells nothing.
                 if (d == 0)
                     continue;
 
