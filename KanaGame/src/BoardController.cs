@@ -189,19 +189,19 @@ public class BoardController : MonoBehaviour
 		
 		float posYLabel = h - screenW * buttonMarginRatio;
 		float posYValue = h - screenW * (buttonsPanelRatio - buttonMarginRatio);
-		float posXLeft = 0.25f * screenW * (1 - 2 * buttonsPanelRatio);
-		float posXRight = -posXLeft;
+		float posXRight = 0.25f * screenW * (1 - 2 * buttonsPanelRatio);
+		float posXLeft = -posXRight;
 		
-		scoreLabel.transform.localPosition = new Vector3(posXRight, posYLabel, 0);
+		scoreLabel.transform.localPosition = new Vector3(posXLeft, posYLabel, 0);
 		scoreLabel.transform.localScale *= scale;
 		
-		turnsLabel.transform.localPosition = new Vector3(posXLeft, posYLabel, 0);
+		turnsLabel.transform.localPosition = new Vector3(posXRight, posYLabel, 0);
 		turnsLabel.transform.localScale *= scale;
 		
-		scoreValue.transform.localPosition = new Vector3(posXRight, posYValue, 0);
+		scoreValue.transform.localPosition = new Vector3(posXLeft, posYValue, 0);
 		scoreValue.transform.localScale *= scale;
 		
-		turnsValue.transform.localPosition = new Vector3(posXLeft, posYValue, 0);
+		turnsValue.transform.localPosition = new Vector3(posXRight, posYValue, 0);
 		turnsValue.transform.localScale *= scale;
 	}
 
