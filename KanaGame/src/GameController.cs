@@ -13,7 +13,7 @@ public class GameController : MonoBehaviour
 	public event OnGameOver OnGameOver;
 	
 	List<Coord> tileBuffer;
-	int suiteCount;
+	int streakCount;
 	
 	public TileAnimator tileAnimator { get; set; }
 	
@@ -67,8 +67,8 @@ public class GameController : MonoBehaviour
 			
 			// The reward depends on how many matches came in a row; a full buffer that does not
 			// match resets the streak.
-			score += ScoreInfo.GetScore(suiteCount);
-			suiteCount++;
+			score += ScoreInfo.GetScore(streakCount);
+			streakCount++;
 		}
 		//otherwise clear
 		else if (BufferIsFull())
@@ -76,7 +76,7 @@ public class GameController : MonoBehaviour
 			tileAnimator.DeselectTilesAtCoords(tileBuffer);
 			tileBuffer.Clear();
 			
-			suiteCount = 0;
+			streakCount = 0;
 		}
 		
 		// Every tap counts as a turn, deselecting ones included.
@@ -180,13 +180,13 @@ public class GameController : MonoBehaviour
 		
 		Tiles.EnumerateObjects(delegate(Block obj, int row, int col, ref bool shouldStop) {
 			if (obj != null) {
-				bool index = obj.Index == tile.Index;
-				bool str = obj.String == tile.String;
+				bool sameIndex = obj.Index == tile.Index;
+				bool sameString = obj.String == tile.String;
 				// Uses the same string rule as IsMatch, so the hinted set is one that would score.
-				bool str2 = ShouldMatchStrings && str || !ShouldMatchStrings && !str;
-				bool coordEq = coord.x == row && coord.y == col;
+				bool stringsFit = ShouldMatchStrings && sameString || !ShouldMatchStrings && !sameString;
+				bool sameCoord = coord.x == row && coord.y == col;
 			
-				if (obj.IsValid && !coordEq && index && str2) {
+				if (obj.IsValid && !sameCoord && sameIndex && stringsFit) {
 					hintCoords.Add(new Coord(row, col));
 					count++;
 				}

@@ -12,11 +12,11 @@ public static class ScoreInfo
     	return 50;
     }
     
-    public static int GetScore(int suiteCount)
+    public static int GetScore(int streakCount)
     {
     	int baseScore = GetBaseScore();
     	// Streaks of 0, 1, 2 and 3 score 50, 60, 80 and 110.
-    	int score = baseScore + 5 * suiteCount * (suiteCount + 1);
+    	int score = baseScore + 5 * streakCount * (streakCount + 1);
     	return score;
     }
 }
