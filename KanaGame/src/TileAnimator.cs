@@ -9,14 +9,14 @@ using BoardKit;
 public class TileAnimator : MonoBehaviour
 {
     private const float kRotationTime = 1.0f;
-    private const float kPushTime = 0.4f;
+    private const float kPushTime = 0.4f; // A bit arbitrary. Blends shrinking and pushing animations together
     private const float kFallTime = 1.6f;
-    private const float kWaitTime1 = 1.0f;
+    private const float kFlipWaitTime = 1.0f;
     /// <summary>
     /// A tiny delay so the flip tween starts after iTween.Stop has cleared the tile's running
     /// tweens.
     /// </summary>
-    private const float kWaitTime2 = 0.001f;
+    private const float kStopWaitTime = 0.001f;
     private const float kWiggleTime = 0.3f;
     private const float kStopWiggleTime = 0.15f;
     private const float kShakeTime = 0.4f;
@@ -72,7 +72,7 @@ public class TileAnimator : MonoBehaviour
             // Flip tweens target absolute rotations, so any running tween is stopped first to keep
             // the two from fighting.
             iTween.Stop(tile.GameObject);
-            RotateTile(tile.GameObject, tile.IsSelected, delay + kWaitTime2);
+            RotateTile(tile.GameObject, tile.IsSelected, delay + kStopWaitTime);
         }
     }
     
@@ -98,7 +98,7 @@ public class TileAnimator : MonoBehaviour
             {
                 // Face-down tiles wait one second, which matches kRotationTime, so the flip to
                 // face up finishes first.
-                DismissTile(tile.GameObject, delay: 1.0f);
+                DismissTile(tile.GameObject, delay: kFlipWaitTime);
             }
         }
     }
@@ -118,18 +118,16 @@ public class TileAnimator : MonoBehaviour
             }
             else
             {
-                // Shake starts after the one-second flip up; the flip back waits kWaitTime1 +
+                // Shake starts after the one-second flip up; the flip back waits kFlipWaitTime +
                 // kPushTime = 1.4 s, just as the 0.4 s shake ends.
-                ShakeTile(tile.GameObject, delay: 1.0f);
-                RotateTile(tile.GameObject, tile.IsSelected, delay: kWaitTime1 + kPushTime);
+                ShakeTile(tile.GameObject, delay: kFlipWaitTime);
+                RotateTile(tile.GameObject, tile.IsSelected, delay: kFlipWaitTime + kPushTime);
             }
         }
     }
     
     public void RotateTile(GameObject tile, bool isSelected, float delay = 0.0f)
     {
-        float time = kRotationTime;
-   
         // 180.1 rather than 180 so the rotation direction is not ambiguous and the tween always
         // turns the same way.
         Vector3 vector = new Vector3(0.0f, 180.1f, 0.0f);
@@ -141,7 +139,7 @@ public class TileAnimator : MonoBehaviour
         {
             "name", "rotateTile",
             "rotation", vector,
-            "time", time,
+            "time", kRotationTime,
             "delay", delay
         };
         
@@ -150,8 +148,6 @@ public class TileAnimator : MonoBehaviour
     
     public void WiggleTile(GameObject tile, bool isSelected, float delay = 0.0f)
     {
-        float time = kWiggleTime;
-        float stopWiggleTime = kStopWiggleTime;
         if (isSelected)
         {
             // Selected tiles pulse between normal size and 120% of DefaultTileScale, ping-ponging
@@ -166,7 +162,7 @@ public class TileAnimator : MonoBehaviour
                 "z", scale.z,
                 "easetype", iTween.EaseType.linear,
                 "looptype", iTween.LoopType.pingPong,
-                "time", time,
+                "time", kWiggleTime,
                 "delay", delay
             };
             iTween.ScaleTo(tile, iTween.Hash(args));
@@ -181,7 +177,7 @@ public class TileAnimator : MonoBehaviour
             {
                 "name", "wiggle2",
                 "rotation", new Vector3(x, y, z),
-                "time", time,
+                "time", kWiggleTime,
                 "delay", delay,
                 "easetype", iTween.EaseType.easeInOutBack,
                 "looptype", iTween.LoopType.pingPong
@@ -198,7 +194,7 @@ public class TileAnimator : MonoBehaviour
                 "y", scale.y,
                 "z", scale.z,
                 "easetype", iTween.EaseType.linear,
-                "time", stopWiggleTime,
+                "time", kStopWiggleTime,
                 "delay", delay,
                 "onstart", "OnStartStoppingWiggle",
                 "onstarttarget", this.gameObject,
@@ -210,8 +206,6 @@ public class TileAnimator : MonoBehaviour
     
     public void ShakeTile(GameObject tile, float delay = 0.0f)
     {
-        float time = kShakeTime;
-
         // Integer overload: each axis shakes by 15 to 29 degrees.
         float x = Random.Range(15, 30);
         float y = Random.Range(15, 30);
@@ -221,7 +215,7 @@ public class TileAnimator : MonoBehaviour
         {
             "name", "shake",
             "amount", new Vector3(x, y, z),
-            "time", time,
+            "time", kShakeTime,
             "delay", delay
         };
         iTween.ShakeRotation(tile, iTween.Hash(args));
@@ -229,11 +223,9 @@ public class TileAnimator : MonoBehaviour
     
     public void DismissTile(GameObject tile, float delay = 0.0f)
     {
-        // The shrink and the push toward the camera share this duration; the fall starts once both
-        // have finished.
-        float time1 = 0.40f; // A bit arbitrary. Blends shrinking and pushing animations together
-        float time2 = kFallTime;
-        
+        // The shrink and the push toward the camera share kPushTime; the fall starts once both have
+        // finished.
+
         // The same factor on all axes keeps proportions; 0.6 to 0.8 shrinks the tile by 20 to 40%.
         float x = Random.Range(0.6f, 0.8f);
         float y = x;
@@ -242,7 +234,7 @@ public class TileAnimator : MonoBehaviour
         object[] args = new object[]
         {
             "amount", new Vector3(x, y, z),
-            "time", time1,
+            "time", kPushTime,
             "delay", delay,
             "easetype", iTween.EaseType.easeInOutBack
         };
@@ -255,7 +247,7 @@ public class TileAnimator : MonoBehaviour
         args = new object[]
         {
             "amount", new Vector3(x, y, z),
-            "time", time1,
+            "time", kPushTime,
             "delay", delay,
             "easetype", iTween.EaseType.easeInOutBack
         };
@@ -269,8 +261,8 @@ public class TileAnimator : MonoBehaviour
         args = new object[]
         {
             "amount", new Vector3(x, y, 0.0f),
-            "time", time2,
-            "delay", time1 + delay,
+            "time", kFallTime,
+            "delay", kPushTime + delay,
             "easetype", iTween.EaseType.easeInOutCirc,
             "oncomplete", "OnCompleteDismissTile",
             "oncompletetarget", this.gameObject,
