@@ -55,7 +55,7 @@ public class BlockFactory : MonoBehaviour
         info.serializedText = block.String;
         info.SetText(info.serializedText);
 
-        float extentRatio = info.renderer.bounds.extents.x / rend.renderer.bounds.extents.x;
+        float extentRatio = info.renderer.bounds.extents.x / rend.bounds.extents.x;
 
         if (block.Type == GameType.Romaji && extentRatio > maxTextRatio)
         {

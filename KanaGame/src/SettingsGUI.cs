@@ -73,16 +73,16 @@ public class SettingsGUI : MonoBehaviour {
 		// is about 1.
 		cherryBlossoms.transform.localScale = vectorOneValue * particleUIRatio * screenW;
 		
-		ParticleSystem particleBlue = cherryBlossoms.GetComponent<ParticleSystem>();
+		ParticleSystem particles = cherryBlossoms.GetComponent<ParticleSystem>();
 		// The start size also follows the screen width: at a width of 768 it is 768 × 0.01953125 =
 		// 15.
-		particleBlue.startSize = screenW * particleRatio;
+		particles.startSize = screenW * particleRatio;
 		
 		cherryPetals.transform.localPosition = new Vector3 (-dx, dy, z);
 		cherryPetals.transform.localScale = vectorOneValue * particleUIRatio * screenW;
 		
-		particleBlue = cherryPetals.GetComponent<ParticleSystem>();
-		particleBlue.startSize = screenW * particleRatio;
+		particles = cherryPetals.GetComponent<ParticleSystem>();
+		particles.startSize = screenW * particleRatio;
 	}
 	
 	void LoadSettings() {
@@ -112,7 +112,7 @@ public class SettingsGUI : MonoBehaviour {
 		settings.Sfx = sfxValue;
 		settings.GameType1 = (GameType)gameType1;
 		settings.GameType2 = (GameType)gameType2;
-		settings.IsFaceUp = (tileDisplay == 0) ? true : false;
+		settings.IsFaceUp = tileDisplay == 0;
 		settings.MatchType = (MatchType)(matchCount + 2);
 		settings.Difficulty = (GameDifficulty)(3 - difficulty);
 		settings.BoardType = (GameBoardType)(boardSize + 4);

@@ -222,7 +222,7 @@ public class SetupNodeLayout : MonoBehaviour
         if (settings.GameType1 != settings.GameType2)
         {
             settings.MatchType = MatchType.Match2;
-            settings.IsFaceUp = (mode1Btn.selectedOption == 0 ? true : false);
+            settings.IsFaceUp = mode1Btn.selectedOption == 0;
         }
         else
         {

@@ -56,7 +56,6 @@ public class TitleBehavior : MonoBehaviour
         {
             punchAudio.Play();
 
-            float tileTime = punchTime;
             elapsedPunchTime = 0;
 
             Transform[] trans = GetComponentsInChildren<Transform>();
@@ -74,7 +73,7 @@ public class TitleBehavior : MonoBehaviour
                     iTween.RotateTo(tr.gameObject, new Vector3(0, 0, 0), delay);
                     iTween.PunchPosition(tr.gameObject, iTween.Hash(
                         "amount", vec,
-                        "time", tileTime,
+                        "time", punchTime,
                         "delay", delay));
                 }
             }
@@ -101,11 +100,11 @@ public class TitleBehavior : MonoBehaviour
                 // Random.Range with ints excludes the upper bound, giving 1 or 2, so the sign is
                 // -1 or 1.
                 float sign = Mathf.Pow(-1, Random.Range(1, 3));
-                float ainc = Random.Range(60, 90) * sign;
+                float angle = Random.Range(60, 90) * sign;
 
                 iTween.RotateTo(tr.gameObject, new Vector3(0, 0, 0), delay);
                 iTween.PunchRotation(tr.gameObject, iTween.Hash(
-                    "y", ainc,
+                    "y", angle,
                     "time", rotateTime,
                     "delay", delay));
             }
